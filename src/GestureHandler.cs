@@ -413,8 +413,11 @@ public class GestureHandler : MonoBehaviour
 			{
 				rotator.RotateBy(currDrag - dragAngle);
 			}
-			
-			dragAngle = currDrag;
+			else
+			{
+				// The wheel turned under the finger, so the angle is taken again.
+				dragAngle = currDrag;
+			}
 		}
 		
 		

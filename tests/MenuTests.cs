@@ -38,13 +38,11 @@ public class MenuTests
 	[Fact]
 	public void ASwipeSpinsTheWheelOntoAnotherTitle()
 	{
-		string output = Play.Lines(Play.Flick(400, 100, 560, 100, .1f).Concat(new[] { "wait .5", "show", "wait 5", "show" }).ToArray());
-		string first = output.Substring(0, output.IndexOf("[Website]"));
-		Assert.DoesNotContain("[FreeThrow]", first);
-		string last = output.Substring(first.Length + 9);
-		Assert.Contains("sound: click", last);
-		Assert.Contains("[Trivia]", last);
-		Assert.Contains("Item2 at (0.00, 0.00, -3.00) turned (0.00, 90.00, 0.00) size (1.20, 1.20, 1.00) lit 0.50", last);
+		string[] shows = Play.Shows(Play.Lines(Play.Flick(400, 100, 560, 100, .1f).Concat(new[] { "wait .5", "show", "wait 5", "show" }).ToArray()));
+		Assert.DoesNotContain("[FreeThrow]", shows[1]);
+		Assert.Contains("sound: click", shows[1]);
+		Assert.Contains("[Trivia]", shows[2]);
+		Assert.Contains("Item2 at (0.00, 0.00, -3.00) turned (0.00, 90.00, 0.00) size (1.20, 1.20, 1.00) lit 0.50", shows[2]);
 	}
 
 	[Fact]
@@ -58,12 +56,11 @@ public class MenuTests
 	[Fact]
 	public void ADragTurnsTheWheelWithTheFingerAndItSnapsWhenLifted()
 	{
-		string output = Play.Lines("down 0 420 320", "wait .1", "move 0 450 320", "wait .5", "move 0 480 320", "wait .5", "show", "up 0", "wait 5", "show");
-		string held = Play.Last(output.Substring(0, output.IndexOf("[Website]")), "Item1");
-		Assert.DoesNotContain("turned (0.00, 0.00, 0.00)", held);
-		Assert.Contains("turned (0.00, 3", held);
-		Assert.Contains("Item1 at (0.00, 0.00, -3.00) turned (0.00, 0.00, 0.00)", Play.Last(output, "Item1"));
-		Assert.Contains("[FreeThrow]", output.Substring(output.IndexOf("[Website]")));
+		string[] shows = Play.Shows(Play.Lines("down 0 420 320", "wait .1", "move 0 450 320", "wait .5", "move 0 480 320", "wait .5", "show", "up 0", "wait 5", "show"));
+		Assert.Contains("Item1 at (0.77, 0.00, -2.90) turned (0.00, 345.", shows[1]);
+		Assert.DoesNotContain("[FreeThrow]", shows[1]);
+		Assert.Contains("Item1 at (0.00, 0.00, -3.00) turned (0.00, 0.00, 0.00)", shows[2]);
+		Assert.Contains("[FreeThrow]", shows[2]);
 	}
 
 	[Fact]
@@ -78,13 +75,11 @@ public class MenuTests
 	[Fact]
 	public void TheBackKeyOpensTheQuitPromptWhichCancelsOrQuits()
 	{
-		string output = Play.Lines("key Escape", "show", "press Cancel", "show", "key Escape", "press Quit", "show");
-		string prompt = output.Substring(0, output.IndexOf("[Website]"));
-		Assert.Contains("[Quit]", prompt);
-		Assert.Contains("[Cancel]", prompt);
-		string cancelled = output.Substring(prompt.Length + 9);
-		Assert.DoesNotContain("[Cancel]", cancelled.Substring(0, cancelled.IndexOf("[Website]")));
-		Assert.EndsWith("quit\n", output.Replace("\r", ""));
+		string[] shows = Play.Shows(Play.Lines("key Escape", "show", "press Cancel", "show", "key Escape", "press Quit", "show"));
+		Assert.Contains("[Quit]\n[Cancel]", shows[1]);
+		Assert.DoesNotContain("[Cancel]", shows[2]);
+		Assert.Equal("quit\n", shows[2].Substring(shows[2].IndexOf("[Website]") + 10));
+		Assert.Equal(3, shows.Length);
 	}
 
 	[Fact]
@@ -101,17 +96,16 @@ public class MenuTests
 	public void FiveFingersRevealTheBasketballWhichTurnsSpinsAndSlows()
 	{
 		string[] drag = { "down 0 430 320", "wait .1", "move 0 460 320", "wait .05", "move 0 500 320", "wait .05", "move 0 530 320", "wait .05", "up 0", "wait .02" };
-		string output = Play.Lines(FiveFingerTap.Concat(new[] { "show" }).Concat(drag).Concat(new[] { "show", "wait .1", "show", "wait 40", "show", "wait 1", "show", "press MenuButton", "show" }).ToArray());
-		Assert.Contains("analytics: Start/HomeScreen/EasterEgg", output);
-		string[] shows = output.Split("[Website]");
-		Assert.DoesNotContain("Item1", shows[0]);
-		Assert.Contains("[MenuButton]", shows[0]);
-		string[] turned = shows.Take(5).Select(s => Play.Last(s, "Basketball")).ToArray();
+		string[] shows = Play.Shows(Play.Lines(FiveFingerTap.Concat(new[] { "show" }).Concat(drag).Concat(new[] { "show", "wait .1", "show", "wait 40", "show", "wait 1", "show", "press MenuButton", "show" }).ToArray()));
+		Assert.Contains("analytics: Start/HomeScreen/EasterEgg", shows[0]);
+		Assert.DoesNotContain("Item1", shows[1]);
+		Assert.Contains("[MenuButton]", shows[1]);
+		string[] turned = shows.Skip(1).Take(5).Select(s => Play.Last(s, "Basketball")).ToArray();
 		Assert.Contains("turned (0.00, 0.00, 0.00)", turned[0]);
 		Assert.Equal(4, turned.Distinct().Count());
 		Assert.Equal(turned[3], turned[4]);
-		Assert.Contains("[FreeThrow]", shows[5]);
-		Assert.DoesNotContain("[MenuButton]", shows[5]);
+		Assert.Contains("[FreeThrow]", shows[6]);
+		Assert.DoesNotContain("[MenuButton]", shows[6]);
 	}
 
 	[Fact]

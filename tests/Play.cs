@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using static System.FormattableString;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +23,7 @@ public static class Play
 		Console.SetOut(output);
 		try
 		{
-			Player.Run(new Typist(script(output).GetEnumerator()));
+			Player.Run(new Typist(script(output).GetEnumerator(), output));
 		}
 		finally
 		{
@@ -31,13 +32,30 @@ public static class Play
 		return output.ToString();
 	}
 
+	/// <summary>
+	/// Splits the output at each `show`: part i holds what show i printed and what followed it.
+	/// </summary>
+	public static string[] Shows(string output) { return output.Split(Marker); }
+
+	const string Marker = "--- show\n";
+
 	class Typist : TextReader
 	{
 		readonly IEnumerator<string> lines;
+		readonly TextWriter output;
 
-		public Typist(IEnumerator<string> lines) { this.lines = lines; }
+		public Typist(IEnumerator<string> lines, TextWriter output)
+		{
+			this.lines = lines;
+			this.output = output;
+		}
 
-		public override string ReadLine() { return lines.MoveNext() ? lines.Current : null; }
+		public override string ReadLine()
+		{
+			if (!lines.MoveNext()) return null;
+			if (lines.Current == "show") output.Write(Marker);
+			return lines.Current;
+		}
 	}
 
 	/// <summary>
@@ -45,7 +63,7 @@ public static class Play
 	/// </summary>
 	public static string[] Flick(float x0, float y0, float x1, float y1, float seconds = .2f)
 	{
-		return new[] { $"down 0 {x0} {y0}", $"wait {seconds / 2}", $"move 0 {(x0 + x1) / 2} {(y0 + y1) / 2}", $"wait {seconds / 4}", $"move 0 {x1} {y1}", $"wait {seconds / 4}", "up 0" };
+		return new[] { Invariant($"down 0 {x0} {y0}"), Invariant($"wait {seconds / 2}"), Invariant($"move 0 {(x0 + x1) / 2} {(y0 + y1) / 2}"), Invariant($"wait {seconds / 4}"), Invariant($"move 0 {x1} {y1}"), Invariant($"wait {seconds / 4}"), "up 0" };
 	}
 
 	/// <summary>
