@@ -59,11 +59,11 @@ public static class Play
 	}
 
 	/// <summary>
-	/// A finger put down, moved to the end in two steps over the time given, and lifted.
+	/// A finger put down, moved to the end halfway through the time given, and lifted.
 	/// </summary>
 	public static string[] Flick(float x0, float y0, float x1, float y1, float seconds = .2f)
 	{
-		return new[] { Invariant($"down 0 {x0} {y0}"), Invariant($"wait {seconds / 2}"), Invariant($"move 0 {(x0 + x1) / 2} {(y0 + y1) / 2}"), Invariant($"wait {seconds / 4}"), Invariant($"move 0 {x1} {y1}"), Invariant($"wait {seconds / 4}"), "up 0" };
+		return new[] { Invariant($"down 0 {x0} {y0}"), Invariant($"wait {seconds / 2}"), Invariant($"move 0 {x1} {y1}"), Invariant($"wait {seconds / 2}"), "up 0" };
 	}
 
 	/// <summary>
