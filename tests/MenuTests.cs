@@ -20,6 +20,12 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheStartAnswersALineItCannotFollow()
+	{
+		Assert.EndsWith("unknown command: jump 1\ncannot read: down 7 1 1\ncannot read: key Home\nno button Play is shown\n", Play.Lines("jump 1", "down 7 1 1", "key Home", "press Play"));
+	}
+
+	[Fact]
 	public void ATallScreenShrinksTheFrontObjects()
 	{
 		Screen.width = 640;

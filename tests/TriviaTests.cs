@@ -19,7 +19,7 @@ public class TriviaTests
 	{
 		Dictionary<string, string> right = Regex.Matches(File.ReadAllText("Resources/challenges.xml"), "<Question>(.*)</Question>\\s*<Answer>(.*)</Answer>")
 			.ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
-		foreach (string line in ToTrivia.Concat(new[] { "show", "press Submit", "press Start" }))
+		foreach (string line in ToTrivia.Concat(new[] { "show", "press Submit", "press Start", "press Submit" }))
 			yield return line;
 		for (int game = 0; game < 2; game++)
 		{
@@ -53,7 +53,7 @@ public class TriviaTests
 		Assert.Contains("analytics: Start/HomeScreen/Trivia", shows[0]);
 		Assert.Contains("[Start]\nGameBackground", shows[1]);
 		Assert.DoesNotContain("ScoreToBeat", shows[1]);
-		Assert.Contains("no button Submit is shown\nanalytics: Start/Trivia/StartGame", shows[1]);
+		Assert.Contains("no button Submit is shown\nanalytics: Start/Trivia/StartGame\nsound: select\nSubmit is disabled", shows[1]);
 		Assert.Contains("QuestionTitle: \"QUESTION 1\"\nTimer: \"10\"", shows[2]);
 		Assert.Contains("[Submit] disabled", shows[2]);
 		Assert.DoesNotContain("Radio", shows[2]);
