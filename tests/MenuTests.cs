@@ -99,19 +99,23 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void FiveFingersRevealTheBasketballWhichTurnsSpinsAndSlows()
+	public void FiveFingersRevealTheBasketballWhichTurnsSpinsSlowsAndBrakes()
 	{
-		string[] drag = { "down 0 430 320", "wait .1", "move 0 460 320", "wait .05", "move 0 500 320", "wait .05", "move 0 530 320", "wait .05", "up 0", "wait .02" };
-		string[] shows = Play.Shows(Play.Lines(FiveFingerTap.Concat(new[] { "show" }).Concat(drag).Concat(new[] { "show", "wait .1", "show", "wait 40", "show", "wait 1", "show", "press MenuButton", "show" }).ToArray()));
+		string[] fling = { "down 0 430 320", "wait .1", "move 0 460 320", "wait .05", "move 0 500 320", "wait .05", "move 0 530 320", "wait .05", "up 0", "wait .02", "show", "wait .1", "show" };
+		string[] rest = { "wait .5", "show" };
+		string[] shows = Play.Shows(Play.Lines(FiveFingerTap.Concat(new[] { "show" }).Concat(fling).Concat(new[] { "wait 40", "show" }).Concat(rest)
+			.Concat(fling).Concat(new[] { "down 0 100 600", "wait 2", "show" }).Concat(rest).Concat(new[] { "up 0", "wait .1", "press MenuButton", "show" }).ToArray()));
 		Assert.Contains("analytics: Start/HomeScreen/EasterEgg", shows[0]);
 		Assert.DoesNotContain("Item1", shows[1]);
 		Assert.Contains("[MenuButton]", shows[1]);
-		string[] turned = shows.Skip(1).Take(5).Select(s => Play.Last(s, "Basketball")).ToArray();
-		Assert.Contains("turned (0.00, 0.00, 0.00)", turned[0]);
-		Assert.Equal(4, turned.Distinct().Count());
-		Assert.Equal(turned[3], turned[4]);
-		Assert.Contains("[FreeThrow]", shows[6]);
-		Assert.DoesNotContain("[MenuButton]", shows[6]);
+		string[] turned = shows.Select(s => Play.Last(s, "Basketball")).ToArray();
+		Assert.Contains("turned (0.00, 0.00, 0.00)", turned[1]);
+		Assert.Equal(4, turned.Skip(1).Take(4).Distinct().Count());
+		Assert.Equal(turned[4], turned[5]);
+		Assert.NotEqual(turned[6], turned[7]);
+		Assert.Equal(turned[8], turned[9]);
+		Assert.Contains("[FreeThrow]", shows[10]);
+		Assert.DoesNotContain("[MenuButton]", shows[10]);
 	}
 
 	[Fact]

@@ -96,6 +96,7 @@ namespace UnityEngine
 			Application.level = null;
 			Application.hasQuit = false;
 			Time.time = 0;
+			// Lifted fingers end in one frame and are gone in the next.
 			Array.Clear(Input.fingers, 0, 5);
 			Input.Advance();
 			Input.Advance();
@@ -205,7 +206,7 @@ namespace UnityEngine
 		{
 			string dir = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources");
 			string file = Directory.GetFiles(dir, path + ".*").FirstOrDefault();
-			return file == null ? null : new TextAsset { name = path, text = File.ReadAllText(file) };
+			return file == null ? null : new TextAsset { text = File.ReadAllText(file) };
 		}
 	}
 

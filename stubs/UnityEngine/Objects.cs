@@ -221,7 +221,7 @@ namespace UnityEngine
 		internal bool Send(string message, params object[] args)
 		{
 			MethodInfo m;
-			string key = GetType().FullName + "." + message;
+			string key = GetType().FullName + "." + message + args.Length;
 			if (!methods.TryGetValue(key, out m))
 			{
 				for (Type t = GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -292,7 +292,7 @@ namespace UnityEngine
 
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 up { set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.FromToRotation(Vector3.forward, value); } }
 
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
