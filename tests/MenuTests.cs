@@ -52,6 +52,13 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ATwoFingerSwipeSpinsTheWheelToo()
+	{
+		string output = Play.Lines("down 0 400 100", "down 1 400 140", "wait .05", "move 0 560 100", "move 1 560 140", "wait .05", "up 0", "up 1", "wait 6", "show");
+		Assert.Contains("[Trivia]", output);
+	}
+
+	[Fact]
 	public void AVerticalSwipeDoesNotSpinTheWheel()
 	{
 		string output = Play.Lines(Play.Flick(480, 100, 480, 500, .1f).Concat(new[] { "wait 1", "show" }).ToArray());

@@ -89,9 +89,20 @@ public class TriviaTests
 	[Fact]
 	public void LeavingThePanelStopsTheTimerAndThePendingQuestion()
 	{
-		string[] shows = Play.Shows(Play.Lines(ToTrivia.Concat(new[] { "press Start", "press Answer1", "press Submit", "key Escape", "wait 12", "press Trivia", "show" }).ToArray()));
+		string[] shows = Play.Shows(Play.Lines(ToTrivia.Concat(new[] { "press Start", "key Escape", "wait 4", "press Trivia", "wait 12", "show",
+			"press Start", "press Answer1", "press Submit", "key Escape", "wait 4", "press Trivia", "wait 12", "show" }).ToArray()));
+		Assert.DoesNotContain("sound: reveal", shows[0]);
 		Assert.Contains("[Start]", shows[1]);
-		Assert.DoesNotContain("sound: reveal", shows[0].Substring(shows[0].IndexOf("sound: reveal") + 1));
+		Assert.Single(Regex.Matches(shows[1], "sound: reveal"));
+		Assert.Contains("[Start]", shows[2]);
+	}
+
+	[Fact]
+	public void ALateAnswerIsNotAlsoTimedOut()
+	{
+		string output = Play.Lines(ToTrivia.Concat(new[] { "press Start", "wait 8", "press Answer1", "press Submit", "wait 2.5", "show" }).ToArray());
+		Assert.DoesNotContain("TIME'S UP", output);
+		Assert.Single(Regex.Matches(output, "sound: reveal"));
 	}
 
 	[Fact]
