@@ -60,7 +60,7 @@ namespace UnityEngine
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localRotation = source.transform.localRotation;
 			copy.transform.localScale = source.transform.localScale;
-			copy.SetActive(source.active);
+			copy.active = source.active;
 			foreach (Component c in source.components.Skip(1))
 			{
 				Component k = (Component)c.MemberwiseClone();
@@ -73,15 +73,10 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void Destroy(Object obj, float t = 0f)
-		{
-			Engine.destroys.Add((obj as GameObject ?? ((Component)obj).gameObject, Time.time + t));
-		}
+		static GameObject Owner(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			(target as GameObject ?? ((Component)target).gameObject).kept = true;
-		}
+		public static void Destroy(Object obj, float t = 0f) { Engine.destroys.Add((Owner(obj), Time.time + t)); }
+		public static void DontDestroyOnLoad(Object target) { Owner(target).kept = true; }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -114,16 +109,18 @@ namespace UnityEngine
 		/// <summary>
 		/// The object's own flag, as in Unity 3: a parent's flag does not change it.
 		/// </summary>
-		public bool active { get { return isActive; } set { SetActive(value); } }
-
-		internal void SetActive(bool value)
+		public bool active
 		{
-			if (value == isActive) return;
-			isActive = value;
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
+			get { return isActive; }
+			set
 			{
-				if (value) b.Wake();
-				else b.Send("OnDisable");
+				if (value == isActive) return;
+				isActive = value;
+				foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
+				{
+					if (value) b.Wake();
+					else b.Send("OnDisable");
+				}
 			}
 		}
 
