@@ -7,10 +7,10 @@ public class FaceCamera : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () 
 	{
-		// Does nothing until a camera is assigned; the facing itself is fixed to world forward.
+		// Does nothing until a camera is assigned; then faces the way the camera looks.
 		if(cam != null)
 		{
-			transform.forward = Vector3.forward;
+			transform.forward = cam.transform.forward;
 		}
 
 	}

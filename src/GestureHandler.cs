@@ -151,12 +151,11 @@ public class GestureHandler : MonoBehaviour
 			if(tapTime - lastTap < easterEggTime)
 			{
 				numTaps++;
-				// Keeps toggling on each further rapid tap once the threshold is reached, because
-				// the count is not reset.
 				if(numTaps >= easterEggTaps)
 				{
 					// do the easter egg
 					menuHandler.ToggleObjects();
+					numTaps = 0;
 					
 					Google.analytics.logEvent("Start", "HomeScreen", "EasterEgg");
 				}

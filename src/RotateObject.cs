@@ -172,9 +172,9 @@ public class RotateObject : MonoBehaviour {
 		dampingRate = 50;
 		if (rotationRate == 0) {
 			if ( Mathf.Abs( ( (transform.localRotation.eulerAngles.y + 1) % (360f / clicksPerRotation) ) - 1) < epsilon) {
-				float angle = Mathf.RoundToInt(transform.localRotation.eulerAngles.y);
+				float angle = Mathf.RoundToInt(transform.localRotation.eulerAngles.y) % 360;
 				// This only runs when the wheel is already aligned, so the rounded angle maps to a
-				// whole item index.
+				// whole item index; an angle just below 360 rounds to 360 and wraps to 0.
 				clickedInObject = (int)(clicksPerRotation * angle / 360);
 				titles[clickedInObject].SetActiveRecursively(true);
 			}

@@ -80,10 +80,10 @@ public class TriviaGame : UIPanel {
 	void Update () {
 		if (secondsToGo > 0) {
 			float currenttime = Time.time - startTime;
-			// secondsToGo + elapsed stays at 10 until another whole second has passed, so
-			// UpdateTimer runs once per second. At 3.2 seconds elapsed with 7 left, 10.2 > 10, so
+			// secondsToGo + elapsed stays at 11 or below until another whole second has passed, so
+			// UpdateTimer runs once per second. At 4.2 seconds elapsed with 7 left, 11.2 > 11, so
 			// it ticks down to 6.
-			if ((currenttime + secondsToGo > 10)) {
+			if ((currenttime + secondsToGo > 11)) {
 				UpdateTimer();	
 			}
 		}

@@ -144,7 +144,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void FaceCameraTurnsForwardOnceACameraIsSet()
+	public void FaceCameraTurnsWithTheCameraOnceOneIsSet()
 	{
 		Camera cam = NewCamera();
 		FaceCamera face = new GameObject("Face").AddComponent<FaceCamera>();
@@ -152,8 +152,9 @@ public class ComponentTests
 		Engine.Frame();
 		Assert.Equal(90, face.transform.localEulerAngles.y, 3);
 		face.cam = cam;
+		cam.transform.localEulerAngles = new Vector3(20, 30, 0);
 		Engine.Frame();
-		Assert.Equal(Vector3.forward, face.transform.forward);
+		Assert.Equal(cam.transform.forward, face.transform.forward);
 	}
 
 	[Theory]

@@ -77,6 +77,14 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ADragLiftedJustShortOfAFullTurnShowsTheFirstTitle()
+	{
+		string output = Play.Lines("down 0 420 320", "wait .1", "move 0 480 320", "wait .1", "move 0 420.01 320", "wait .1", "up 0", "wait .1", "show");
+		Assert.DoesNotContain("exception", output);
+		Assert.Contains("[FreeThrow]", output);
+	}
+
+	[Fact]
 	public void AFingerDownBrakesASpin()
 	{
 		string[] spin = Play.Flick(300, 100, 700, 100, .1f).Append("wait .05").ToArray();

@@ -30,7 +30,7 @@ public class TriviaTests
 				int answer = Enumerable.Range(1, 4).First(i => shown.Contains("Answer" + i + ": \"" + right[Regex.Match(shown, "Question: \"(.*)\"").Groups[1].Value] + "\""));
 				if (game == 0 && q == 2)
 				{
-					yield return "wait 9.5";
+					yield return "wait 10.5";
 					yield return "show";
 					yield return "wait 3.1";
 					continue;
