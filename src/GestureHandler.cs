@@ -339,14 +339,14 @@ public class GestureHandler : MonoBehaviour
 						// fling only if that line crosses the ball on screen.
 						Vector2 projPoint = startDragPosition[startToUse] + Vector2.Dot(baseToDrag, dragDir) * dragDir;
 
-						Vector3 projVec = (Vector3)(projPoint - basketballPosition);
+						Vector3 projVec = projPoint - basketballPosition;
 						
 						float distance = (basketballPosition - projPoint).magnitude;
 						if(distance < basketballRadius)
 						{
 							
 							
-							Ray ray = cam.ScreenPointToRay((Vector3)projPoint);
+							Ray ray = cam.ScreenPointToRay(projPoint);
 					        RaycastHit hit = new RaycastHit();
 					       	if(basketball.collider.Raycast(ray, out hit, 1000000000.0f)) 
 							
@@ -429,7 +429,7 @@ public class GestureHandler : MonoBehaviour
 		
 		if(distance <= radiusToDrag)
 		{
-			Ray ray = cam.ScreenPointToRay((Vector3)fingerPos);
+			Ray ray = cam.ScreenPointToRay(fingerPos);
 	        RaycastHit hit = new RaycastHit();
 	
 
@@ -522,8 +522,8 @@ public class GestureHandler : MonoBehaviour
 			id2 = 1;
 		}
 		
-		Ray ray1 = cam.ScreenPointToRay((Vector3)startDragPosition[id1]);
-	    Ray ray2 = cam.ScreenPointToRay((Vector3)startDragPosition[id2]);
+		Ray ray1 = cam.ScreenPointToRay(startDragPosition[id1]);
+	    Ray ray2 = cam.ScreenPointToRay(startDragPosition[id2]);
 	        
 	    RaycastHit hit1 = new RaycastHit();
 	    RaycastHit hit2 = new RaycastHit();

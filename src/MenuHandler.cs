@@ -83,7 +83,7 @@ public class MenuHandler : MonoBehaviour
 		
 		
 		// Screens taller than 0.7 of their width get the menu shrunk to 90%.
-		if(((float)renderCamera.pixelHeight / (float)renderCamera.pixelWidth) > 0.7f)
+		if((renderCamera.pixelHeight / renderCamera.pixelWidth) > 0.7f)
 		{
 			frontObjects.transform.localScale *= 0.9f;
 		}

@@ -290,7 +290,7 @@ public class ThrowBall : MonoBehaviour
 	
 	void MoveBall(Vector2 fingerPos)
 	{
-		var ray = cam.ScreenPointToRay((Vector3)fingerPos);
+		var ray = cam.ScreenPointToRay(fingerPos);
 		
 		float distance = 0;
 		// Raycast fails when the ray is parallel to the plane or meets it behind the camera. The
