@@ -326,8 +326,7 @@ public class GestureHandler : MonoBehaviour
 				// A zero start time marks the sample as used, so no second fling is added from it.
 				if(startDragTime[startToUse] != 0.0f)
 				{
-					float time = Time.time;
-					float duration = time - startDragTime[startToUse];
+					float duration = Time.time - startDragTime[startToUse];
 					
 					if(duration > 0.0f)
 					{
@@ -403,8 +402,6 @@ public class GestureHandler : MonoBehaviour
 			currDrag = Mathf.Clamp(currDrag, -80f, 80f);
 			
 
-			// diff is computed but the rotation below uses the same difference directly.
-			float diff = currDrag - dragAngle;
 			
 			
 			// if rotator is still rotating, ignore user input

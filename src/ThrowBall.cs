@@ -124,7 +124,6 @@ public class ThrowBall : MonoBehaviour
 	{
 		if (frenzyGame.playing && fingerIndex == 0)
 		{
-			Vector3 movePos = cam.ScreenToWorldPoint(new Vector3(fingerPos.x, fingerPos.y, 0));
 			GetNewBall();
 			newBall.useGravity = false;
 			MoveBall(fingerPos);
