@@ -45,10 +45,10 @@ public class FrenzyGame : MonoBehaviour
 		if(playing)
 		{
 			// update the time box if we should
-			int roundedElapsed = (int)(gameTime - Time.time + startTime);
-			if(roundedElapsed != currentTime)
+			int secondsLeft = (int)(gameTime - Time.time + startTime);
+			if(secondsLeft != currentTime)
 			{
-				currentTime = roundedElapsed;
+				currentTime = secondsLeft;
 				UpdateTimeBox();
 			}
 			

@@ -226,14 +226,14 @@ public class GestureHandler : MonoBehaviour
 			{
 				dragBegun = true;
 				// found, so now adjust by the off set for rotation
-	            Vector3 testA = cylinder.transform.InverseTransformPoint(hit.point);
+	            Vector3 hitOffset = cylinder.transform.InverseTransformPoint(hit.point);
 				
 			
 				  
 				// Flattening to the horizontal plane makes the angle measure only rotation about
 				// the cylinder's vertical axis.
-				testA.y = 0;
-	            dragAngle = GetAngle(Vector3.back, testA);
+				hitOffset.y = 0;
+	            dragAngle = GetAngle(Vector3.back, hitOffset);
 				
 				// Limited to plus or minus 80 degrees so points near the cylinder's sides do not
 				// jump between signs.
@@ -283,12 +283,12 @@ public class GestureHandler : MonoBehaviour
 				{
 					dragBegun = true;
 					// found, so now adjust by the off set for rotation
-		            Vector3 testA = cylinder.transform.InverseTransformPoint(hit.point);
+		            Vector3 hitOffset = cylinder.transform.InverseTransformPoint(hit.point);
 					
 				
 					  
-					testA.y = 0;
-		            dragAngle = GetAngle(Vector3.back, testA);
+					hitOffset.y = 0;
+		            dragAngle = GetAngle(Vector3.back, hitOffset);
 					
 					dragAngle = Mathf.Clamp(dragAngle, -80f, 80f);
 				}
@@ -351,13 +351,13 @@ public class GestureHandler : MonoBehaviour
 							
 							{
 								// found, so now adjust by the off set for rotation
-					            Vector3 testA = hit.point - basketball.transform.position;
+					            Vector3 hitOffset = hit.point - basketball.transform.position;
 								
-		            			Vector3 axisToRot = Vector3.Cross(testA, Vector3.back);
+		            			Vector3 axisToRot = Vector3.Cross(hitOffset, Vector3.back);
 		
 						
 								// get the posible axis of rotation to be used
-								Vector3 secondAxis = Vector3.Cross(testA, axisToRot);
+								Vector3 secondAxis = Vector3.Cross(hitOffset, axisToRot);
 								// velocity then is based on this duration
 								float velocity = velocityScale * Vector3.Dot(Vector3.back, Vector3.Cross(fingerPos - startDragPosition[startToUse], projVec.normalized));
 								
@@ -394,11 +394,11 @@ public class GestureHandler : MonoBehaviour
         if (cylinder.Raycast(ray, out hit, 1000000000.0f)) 
 		{
             // found, so now adjust by the off set for rotation
-            Vector3 testA = cylinder.transform.InverseTransformPoint(hit.point);
+            Vector3 hitOffset = cylinder.transform.InverseTransformPoint(hit.point);
 			
-			testA.y = 0;
+			hitOffset.y = 0;
 			
-            float currDrag = GetAngle(Vector3.back, testA);
+            float currDrag = GetAngle(Vector3.back, hitOffset);
 			currDrag = Mathf.Clamp(currDrag, -80f, 80f);
 			
 
@@ -436,16 +436,16 @@ public class GestureHandler : MonoBehaviour
 				if(lastDragTime != 0.0f)
 				{
 					// found, so now adjust by the off set for rotation
-		            Vector3 testA = hit.point - basketball.transform.position;
+		            Vector3 hitOffset = hit.point - basketball.transform.position;
 	
 					// get previous drag
 					Vector3 lastDrag = lastDragPos - basketball.transform.position;
 					
 					// Rotates the ball so the surface point under the finger follows it, about the
 					// axis normal to the old and new hit vectors.
-					Vector3 axisToRot = Vector3.Cross(lastDrag, testA);
+					Vector3 axisToRot = Vector3.Cross(lastDrag, hitOffset);
 					
-					float angleToRot = Vector3.Angle(lastDrag, testA);
+					float angleToRot = Vector3.Angle(lastDrag, hitOffset);
 					
 					
 					lastDragTime = Time.time;
@@ -531,15 +531,15 @@ public class GestureHandler : MonoBehaviour
 			if(basketball.collider.Raycast(ray2, out hit2, 1000000000.0f)) 
 			{		
 				// found, so now adjust by the off set for rotation
-	            Vector3 testA = hit1.point - basketball.transform.position;
+	            Vector3 hitOffset1 = hit1.point - basketball.transform.position;
 				
-	            Vector3 testB = hit2.point - basketball.transform.position;
+	            Vector3 hitOffset2 = hit2.point - basketball.transform.position;
 				
 	
-	            Vector3 axisToRot = Vector3.Cross(testA, testB);
+	            Vector3 axisToRot = Vector3.Cross(hitOffset1, hitOffset2);
 	
 				
-				float angleToRot = Vector3.Angle(testA, testB);
+				float angleToRot = Vector3.Angle(hitOffset1, hitOffset2);
 				
 				float timeDifference = startDragTime[id2] - startDragTime[id1];
 				

@@ -116,10 +116,10 @@ public class RotateObject : MonoBehaviour {
 			
 			buttonMaterials[i].color = Color.Lerp(Color.black, Color.gray, value*value+.2f);
 
-			float value2 = Mathf.Lerp(1, 1.2f, value * value);
+			float scale = Mathf.Lerp(1, 1.2f, value * value);
 
 			
-			menuObjects[i].transform.localScale = new Vector3(value2, value2, 1);
+			menuObjects[i].transform.localScale = new Vector3(scale, scale, 1);
 		}
 	}	
 	

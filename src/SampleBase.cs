@@ -60,10 +60,10 @@ public class SampleBase : MonoBehaviour
     public static GameObject PickObject(Vector2 screenPos)
     {
         Ray r = Camera.main.ScreenPointToRay(screenPos);
-		RaycastHit ray;
+		RaycastHit hit;
 		// Returns null when the ray hits no collider.
-		if (Physics.Raycast(r, out ray))
-			return ray.collider.gameObject;
+		if (Physics.Raycast(r, out hit))
+			return hit.collider.gameObject;
 		return null;
     }
 }

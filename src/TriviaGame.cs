@@ -79,11 +79,11 @@ public class TriviaGame : UIPanel {
 	// Update is called once per frame
 	void Update () {
 		if (secondsToGo > 0) {
-			float currenttime = Time.time - startTime;
+			float elapsed = Time.time - startTime;
 			// secondsToGo + elapsed stays at 11 or below until another whole second has passed, so
 			// UpdateTimer runs once per second. At 4.2 seconds elapsed with 7 left, 11.2 > 11, so
 			// it ticks down to 6.
-			if ((currenttime + secondsToGo > 11)) {
+			if (elapsed + secondsToGo > 11) {
 				UpdateTimer();	
 			}
 		}
