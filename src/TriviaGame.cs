@@ -114,7 +114,7 @@ public class TriviaGame : UIPanel {
 		
 		// Picks 10 distinct challenges without replacement. The file must contain at least 10, or
 		// indexing the empty list throws.
-		for(int i = 0; i < 10; i++) {
+		for(int i = 0; i < questionsToUse.Length; i++) {
 			int randIndex = Random.Range(0, tempList.Count);
 			questionsToUse[i] = tempList[randIndex];
 			tempList.RemoveAt(randIndex); 
